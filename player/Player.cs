@@ -48,7 +48,8 @@ public static class Player {
 				default: Console.WriteLine("unknown command: " + line); break;
 			}
 		} catch (Exception e) {
-			Console.WriteLine("cannot " + line + ": " + e.Message);
+			Exception cause = e.InnerException ?? e;
+			Console.WriteLine("cannot " + line + ": " + cause.GetType().Name + ": " + cause.Message);
 		}
 	}
 
@@ -76,7 +77,7 @@ public static class Player {
 	}
 
 	static void Show(GameObject g) {
-		Console.WriteLine(g.name + (g.activeInHierarchy ? " active" : " inactive") + ", position " + g.transform.position + ", scale " + g.transform.localScale);
+		Console.WriteLine(g.name + (g.activeInHierarchy ? " active" : " inactive") + ", position " + g.transform.position + ", rotation " + g.transform.localRotation + ", scale " + g.transform.localScale);
 		foreach (Component c in g.components)
 			if (!(c is Transform))
 				Console.WriteLine("  " + c.GetType().Name + ": " + string.Join(", ", c.GetType().GetFields().Select(f => f.Name + " " + Text(f.GetValue(c)))));
