@@ -9,7 +9,7 @@ public class SelectionScript : MonoBehaviour {
 
 		progressDialog = GameObject.Find("ProgressDialog");
 
-		trackCounter = PlayerPrefs.GetInt("trackcounter" , 0);
+		trackCounter = PlayerPrefs.GetInt("trackcounter" , 1);
 		progressDialog.SetActive(false);
 		for(int i = 1;i <= 8;i++)
 		{
@@ -38,7 +38,7 @@ public class SelectionScript : MonoBehaviour {
 	public void SelectTrack(int trackNum)
 	{
 		Debug.Log("Selected Track =" +trackNum);
-		if(trackNum <= PlayerPrefs.GetInt("trackcounter" , 0))
+		if(trackNum <= PlayerPrefs.GetInt("trackcounter" , 1))
 		{
 			progressDialog.SetActive(true);
 			GameManager.Instance.currentLevel = trackNum;

@@ -99,6 +99,7 @@ public class Controlls : MonoBehaviour {
     	GameManager.Instance.pauseStatus = false;
     	GameManager.Instance.gameoverStatus = false;
     	GameManager.Instance.startTimer = true;
+    	GameObject.Find("Car").SendMessage("isGameStarted", true);
     	StartCoroutine(turnOffInstruction());
 		}
 		else {
@@ -141,6 +142,7 @@ public class Controlls : MonoBehaviour {
     	GameManager.Instance.pauseStatus = false;
     	GameManager.Instance.gameoverStatus = false;
     	GameManager.Instance.startTimer = true;
+    	GameObject.Find("Car").SendMessage("isGameStarted", true);
     	StartCoroutine(turnOffInstruction());
 	}
 	// Update is called once per frame
@@ -315,6 +317,7 @@ public class Controlls : MonoBehaviour {
 	public void pauseGame() {
 		GameManager.Instance.pauseStatus = true;
 		GameManager.Instance.gameStatus = "pause";
+		GameObject.Find("Car").SendMessage("Pause", true);
 		showDialog();
 	}
 	
@@ -347,6 +350,7 @@ public class Controlls : MonoBehaviour {
 		Time.timeScale = 1;
 		AudioListener.pause = false;
 		dialogeBox2.SetActive(false);
+		GameObject.Find("Car").SendMessage("Pause", false);
 		Destroy(GameObject.Find("ResettingObject").GetComponent("FinalSceneAds"));
 		
 	}
@@ -390,7 +394,7 @@ public class Controlls : MonoBehaviour {
 		showDialog();
 		GameManager.Instance.currentLevel = GameManager.Instance.currentLevel + 1 ;
 		//StarScore Counter Codes
-		int ctrScore = PlayerPrefs.GetInt("trackcounter",0);
+		int ctrScore = PlayerPrefs.GetInt("trackcounter",1);
 		if (ctrScore<8&& GameManager.Instance.currentLevel>ctrScore)
 		{
 			ctrScore++;
