@@ -36,7 +36,7 @@ public static class Player {
 		try {
 			switch (w.Length == 0 ? "" : w[0]) {
 				case "": break;
-				case "tap": Tap(w[1]); Host.Frame(); break;
+				case "tap": try { Tap(w[1]); } finally { Host.Frame(); } break;
 				case "touch": Finger(w[1], w[2]); Host.Frame(); break;
 				case "key": Input.keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), w[1])); Host.Frame(); break;
 				case "tilt": Input.acceleration = new Vector3(F(w[1]), 0, 0); break;

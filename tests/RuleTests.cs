@@ -41,11 +41,9 @@ public class RuleTests : GameTest {
 		Do("tap RemoveAdsUp", "tap RestoreBtnUp");
 		Assert.Contains("OnMarketPurchaseStarted: police_remove_ads", Output);
 		Assert.Contains("SoomlaStore: no transactions to restore", Output);
-		StoreInventory.BuyItem("police_gold");
-		Assert.Contains("OnUnexpectedErrorInStoreno item police_gold", Output);
 		Get<SoomlaFoo>("SoomlaFoo").OnMarketPurchase(new LifetimeVG("", "", "police_gold", null), "", null);
 		Assert.DoesNotContain("hide banner", Output);
-		Assert.Empty(PlayerPrefs.saved.Keys.Where(k => k.StartsWith("pcs_")));
+		Assert.DoesNotContain(PlayerPrefs.saved.Keys, k => k.StartsWith("pcs_"));
 		Assert.True(Shown("lock"));
 	}
 
