@@ -19,27 +19,24 @@ namespace Soomla.Store {
 
 	public class MarketItem {
 		public enum Consumable { CONSUMABLE }
-		public string ProductId;
-		public MarketItem(string productId, Consumable consumable, double price) { ProductId = productId; }
+		public MarketItem(string productId, Consumable consumable, double price) { }
 	}
 
 	public class PurchaseWithMarket {
-		public MarketItem MarketItem;
-		public PurchaseWithMarket(MarketItem marketItem) { MarketItem = marketItem; }
+		public PurchaseWithMarket(MarketItem marketItem) { }
 	}
 
 	public class PurchasableVirtualItem {
 		public string ItemId;
-		public PurchaseWithMarket PurchaseType;
-		public PurchasableVirtualItem(string itemId, PurchaseWithMarket purchaseType) { ItemId = itemId; PurchaseType = purchaseType; }
+		public PurchasableVirtualItem(string itemId) { ItemId = itemId; }
 	}
 
 	public class VirtualGood : PurchasableVirtualItem {
-		public VirtualGood(string itemId, PurchaseWithMarket purchaseType) : base(itemId, purchaseType) { }
+		public VirtualGood(string itemId) : base(itemId) { }
 	}
 
 	public class LifetimeVG : VirtualGood {
-		public LifetimeVG(string name, string description, string itemId, PurchaseWithMarket purchaseType) : base(itemId, purchaseType) { }
+		public LifetimeVG(string name, string description, string itemId, PurchaseWithMarket purchaseType) : base(itemId) { }
 	}
 
 	public static class SoomlaStore {
@@ -56,7 +53,7 @@ namespace Soomla.Store {
 				return;
 			}
 			StoreEvents.OnMarketPurchaseStarted(good);
-			Debug.Log("SoomlaStore: " + good.PurchaseType.MarketItem.ProductId + " is left unpaid");
+			Debug.Log("SoomlaStore: " + itemId + " is left unpaid");
 		}
 	}
 

@@ -205,7 +205,6 @@ namespace UnityEngine {
 	}
 
 	public struct Vector4 {
-		public float x, y, z, w;
 		public static Vector4 zero;
 	}
 
