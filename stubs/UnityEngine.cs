@@ -181,6 +181,11 @@ namespace UnityEngine {
 			get { return parentTransform; }
 			set { Vector3 p = position; parentTransform = value; position = p; }
 		}
+		// A child by name, shown or hidden.
+		public Transform Find(string name) {
+			GameObject child = Host.objects.FirstOrDefault(g => g.transform.parentTransform == this && g.name == name);
+			return child == null ? null : child.transform;
+		}
 		public void Rotate(float xAngle, float yAngle, float zAngle) {
 			Vector3 e = localRotation.eulerAngles;
 			localRotation = Quaternion.Euler(e.x + xAngle, e.y + yAngle, e.z + zAngle);

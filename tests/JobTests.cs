@@ -183,6 +183,12 @@ public class JobTests : GameTest {
 		Do("tap hideHelpScreen", "wait 0.5");
 		Assert.Equal(-8.5f, Obj("HelpScreen").transform.localPosition.x);
 		Assert.True(Game.startTimer && Game.countingStatus && !Game.pauseStatus);
+		Do("tap MissionStatmentCrossBtn", "tap hideHelpScreen");
+		Assert.True(Shown("LevelPre1"));
+		StartLevel("SelectFreeMode");
+		Do("tap hideHelpScreen", "wait 3.6");
+		Assert.True(Shown("Instruction1"));
+		Assert.DoesNotContain("Exception", Output);
 	}
 
 	[Fact]

@@ -82,16 +82,18 @@ public class Controlls : MonoBehaviour {
 	}
 	
 	public void NotificationEnabler() {
+		Transform canvas = GameObject.Find("Canvas").transform;
 		if (GameManager.Instance.selectedMode == 1) {
-			GameObject.Find("Level"+GameManager.Instance.currentLevel).SetActive(false);
-			GameObject.Find("Canvas/LevelPre1").SetActive(false);
-			GameObject.Find("Canvas/LevelPre2").SetActive(false);
-			GameObject.Find("Canvas/LevelPre3").SetActive(false);
-			GameObject.Find("Canvas/LevelPre4").SetActive(false);
-			GameObject.Find("Canvas/LevelPre5").SetActive(false);
-			GameObject.Find("Canvas/LevelPre6").SetActive(false);
-			GameObject.Find("Canvas/LevelPre7").SetActive(false);
-			GameObject.Find("Canvas/LevelPre8").SetActive(false);
+			if(GameObject.Find("Level"+GameManager.Instance.currentLevel) != null)
+				GameObject.Find("Level"+GameManager.Instance.currentLevel).SetActive(false);
+			canvas.Find("LevelPre1").gameObject.SetActive(false);
+			canvas.Find("LevelPre2").gameObject.SetActive(false);
+			canvas.Find("LevelPre3").gameObject.SetActive(false);
+			canvas.Find("LevelPre4").gameObject.SetActive(false);
+			canvas.Find("LevelPre5").gameObject.SetActive(false);
+			canvas.Find("LevelPre6").gameObject.SetActive(false);
+			canvas.Find("LevelPre7").gameObject.SetActive(false);
+			canvas.Find("LevelPre8").gameObject.SetActive(false);
 
 			
 	initialTime = Time.timeSinceLevelLoad;
@@ -103,16 +105,16 @@ public class Controlls : MonoBehaviour {
     	StartCoroutine(turnOffInstruction());
 		}
 		else {
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre1")GameObject.Find("Canvas/LevelPre1").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre2")GameObject.Find("Canvas/LevelPre2").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre3")GameObject.Find("Canvas/LevelPre3").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre4")GameObject.Find("Canvas/LevelPre4").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre5")GameObject.Find("Canvas/LevelPre5").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre6")GameObject.Find("Canvas/LevelPre6").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre7")GameObject.Find("Canvas/LevelPre7").SetActive(false);
-			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre8")GameObject.Find("Canvas/LevelPre8").SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre1")canvas.Find("LevelPre1").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre2")canvas.Find("LevelPre2").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre3")canvas.Find("LevelPre3").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre4")canvas.Find("LevelPre4").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre5")canvas.Find("LevelPre5").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre6")canvas.Find("LevelPre6").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre7")canvas.Find("LevelPre7").gameObject.SetActive(false);
+			if("LevelPre"+GameManager.Instance.currentLevel != "LevelPre8")canvas.Find("LevelPre8").gameObject.SetActive(false);
 
-			GameObject curr=GameObject.Find("Canvas/"+"LevelPre"+GameManager.Instance.currentLevel);
+			GameObject curr=canvas.Find("LevelPre"+GameManager.Instance.currentLevel).gameObject;
 			ShowMissionStatment(curr);
 		}
 	}
