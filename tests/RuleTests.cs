@@ -55,6 +55,8 @@ public class RuleTests : GameTest {
 		Assert.True(Shown("WinMenu"));
 		Assert.False(Shown("NextLevelBtn"));
 		Assert.Equal(8, PlayerPrefs.GetInt("trackcounter"));
+		Get<Controlls>("Controlls").resetFinalDialog();
+		Assert.True(Shown("NextLevelBtn"));
 		Do("tap replayBtn");
 		Assert.Equal(8, Game.currentLevel);
 	}

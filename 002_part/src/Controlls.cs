@@ -374,10 +374,10 @@ public class Controlls : MonoBehaviour {
 	}
 	
 	public void resetFinalDialog(){
-		winText.SetActive(true);
-		gameOverText.SetActive(true);
-		pauseText.SetActive(true);
-		nextLevelBtn.SetActive(true);
+		winMenu.SetActive(true);
+		gameoverMenu.SetActive(true);
+		pauseMenu.SetActive(true);
+		nxtLvlBtn.SetActive(true);
 	}
 	
 	
