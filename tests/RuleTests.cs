@@ -101,6 +101,8 @@ public class RuleTests : GameTest {
 		Do("move Car 50 0 50", "wait 0.1");
 		Assert.True(Game.isTheifCaught);
 		Assert.False(Shown("Level1"));
+		Do("tap replayBtn", "tap MissionStatmentCrossBtn", "move Car 50 0 50", "wait 0.1");
+		Assert.True(Shown("Police"));
 	}
 
 	[Fact]

@@ -77,6 +77,7 @@ public class Controlls : MonoBehaviour {
 	GameManager.Instance.pauseStatus = true;
 	GameManager.Instance.gameoverStatus = false;
 	GameManager.Instance.startTimer = false;
+	GameManager.Instance.isTheifCaught = false;
 		
 		NotificationEnabler();
 	}
