@@ -33,7 +33,7 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	// Makes a map pin pulse between minScale and maxScale times its own scale while it is shown
+	// Makes a map pin pulse between minScale and maxScale times its own scale while it is shown, then gives it back its scale
 	public void ZoomInOutModifier(GameObject pin, float minScale, float shrinkSpeed, float maxScale, float growSpeed)
 	{
 		if(!zoomingPins.Contains(pin))
@@ -63,6 +63,8 @@ public class GameManager : MonoBehaviour {
 			pin.transform.localScale = pinScale * scale;
 			yield return null;
 		}
+		if(pin != null)
+			pin.transform.localScale = pinScale;
 		zoomingPins.Remove(pin);
 	}
 }
