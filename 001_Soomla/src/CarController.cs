@@ -107,7 +107,7 @@ public class CarController : MonoBehaviour {
 		divider = 18;
 		enginePower = 65;
 
-		isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive")==1?true:false;
+		isFourWheelDrive = PlayerPrefs.GetInt("fourwheeldrive")==1;
 		sound_carIdle = (AudioClip)Resources.Load("Sounds/Car Idle",typeof(AudioClip));
 		handleTexture = (Texture2D)Resources.Load("handle",typeof(Texture2D));
 
@@ -341,7 +341,7 @@ public class CarController : MonoBehaviour {
 				brake = rigidbody.mass * 0.09f;
 			}
 			
-			power *= enginePower * 1;
+			power *= enginePower;
 			
 			if(PlayerPrefs.GetInt("steering")==0)
 			{

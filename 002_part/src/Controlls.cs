@@ -227,8 +227,8 @@ public class Controlls : MonoBehaviour {
 
 	}
 	public IEnumerator CheckTaskCompletion() {
-		Vector3 frontWheel = new Vector3(this.frontWheel.transform.position.x,this.frontWheel.transform.position.y,this.frontWheel.transform.position.z);
-		Vector3 rareWheel = new Vector3(this.rareWheel.transform.position.x,this.rareWheel.transform.position.y,this.rareWheel.transform.position.z);
+		Vector3 frontWheel = this.frontWheel.transform.position;
+		Vector3 rareWheel = this.rareWheel.transform.position;
 		
 		if(!GameManager.Instance.isTheifCaught && GameManager.Instance.countingStatus) {
 			if (GameObject.Find("CurrentLevel").collider.bounds.Contains(frontWheel) && GameObject.Find("CurrentLevel").collider.bounds.Contains(rareWheel)) {
@@ -255,7 +255,7 @@ public class Controlls : MonoBehaviour {
 		}
 	}
 	public bool isGamePaused(){
-		return (GameManager.Instance.pauseStatus || GameManager.Instance.gameoverStatus) ? true : false;
+		return GameManager.Instance.pauseStatus || GameManager.Instance.gameoverStatus;
 	}
 	
 	/*Notfications and Dialog boxes*/
