@@ -42,7 +42,7 @@ public class MainMenuScript : MonoBehaviour {
 		if(!PlayerPrefsX.GetBool("new_update"))
 		{
 			
-			animateDialog(GameObject.Find("NewUpdate"),new Vector3 (0.0f,0.0f, 0.0f));
+			animateDialog(GameObject.Find("NewUpdate"),Vector3.zero);
 			isMainMenuEnable = false;
 			PlayerPrefsX.SetBool("new_update", true);
 		}
@@ -95,7 +95,7 @@ public class MainMenuScript : MonoBehaviour {
 		{
 			GameManager.Instance.selectedMode = mode;
 			animateDialog(ModeSelect,new Vector3 (0.0f,-8.0f, 0.0f));
-			animateDialog(GameObject.Find("TrackSelect"),new Vector3 (0.0f,0.0f, 0.0f));
+			animateDialog(GameObject.Find("TrackSelect"),Vector3.zero);
 		}
 
 	public void SelectFreeMode()
