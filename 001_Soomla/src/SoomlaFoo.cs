@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public class SoomlaFoo : MonoBehaviour {
 	public string[] purchaseIDs;
-	string s="<nothing>";
+	string eventLog="<nothing>";
 	
 	// Use this for initialization
 	void Start ()
@@ -24,13 +24,13 @@ public class SoomlaFoo : MonoBehaviour {
 	public void OnMarketPurchaseStarted(PurchasableVirtualItem pvi)
 	{
 		Debug.Log("OnMarketPurchaseStarted: " + pvi.ItemId);
-		s+="OnMarketPurchaseStarted: " + pvi.ItemId;
+		eventLog+="OnMarketPurchaseStarted: " + pvi.ItemId;
 	}
 	
 	public void OnItemPurchaseStarted(PurchasableVirtualItem pvi)
 	{
 		Debug.Log("OnItemPurchaseStarted: " + pvi.ItemId);
-		s+="OnItemPurchaseStarted: " + pvi.ItemId;
+		eventLog+="OnItemPurchaseStarted: " + pvi.ItemId;
 	}
 	
 	public void OnMarketPurchase(PurchasableVirtualItem pvi, string item, Dictionary<string,string> parameters)
@@ -46,25 +46,25 @@ public class SoomlaFoo : MonoBehaviour {
 			Debug.Log("Test Purchased Successfully !");
 			unlock_cold_track();
 		}
-		s+="OnMarketPurchase: " + pvi.ItemId;
+		eventLog+="OnMarketPurchase: " + pvi.ItemId;
 	}
 	
 	public void OnItemPurchased(PurchasableVirtualItem pvi, string item)
 	{
 		Debug.Log("OnItemPurchased: " + pvi.ItemId);
-		s+="OnItemPurchased: " + pvi.ItemId; 
+		eventLog+="OnItemPurchased: " + pvi.ItemId; 
 	}
 	
 	public void OnStoreControllerInitialized()
 	{
 		Debug.Log("OnStoreControllerInitialized");
-		s+="OnStoreControllerInitialized";
+		eventLog+="OnStoreControllerInitialized";
 	}
 	
 	public void OnUnexpectedErrorInStore(string err)
 	{
 		Debug.Log("OnUnexpectedErrorInStore" + err);
-		s+="OnUnexpectedErrorInStore"+err;
+		eventLog+="OnUnexpectedErrorInStore"+err;
 	}
 	
 	public void remove_ads()
