@@ -4,7 +4,7 @@ using Soomla.Store;
 using UnityEngine;
 using Xunit;
 
-// The rules and branches the jobs rest on.
+// The rules and branches those features rest on.
 public class RuleTests : GameTest {
 	[Fact]
 	public void RateUsShowsOnEverySeventhOpeningAndHoldsTheMenu() {

@@ -3,8 +3,8 @@ using Soomla;
 using UnityEngine;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, in its order.
-public class JobTests : GameTest {
+// One test for each thing the game does, from the main menu to driving.
+public class FeatureTests : GameTest {
 	[Fact]
 	public void MainMenuOpens() {
 		Open();
